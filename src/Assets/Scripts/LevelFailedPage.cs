@@ -67,7 +67,7 @@ public class LevelFailedPage : MonoBehaviour {
 	void LevelFailAd()
 	{
 		print(" add in Level Fail");
-		if(gameConfigs.NoAdsDone != "true" && TestTimer.time1 >= 60)
+		if(PlayerPrefs.GetString(gameConfigs.NoAdsDone) != "true" && TestTimer.time1 >= 60)
 		{
 			GameConfigs2015.ShowVideoAd();
 			TestTimer.instance.ResetTimer();

@@ -75,7 +75,7 @@ public class LevelCompletPage : MonoBehaviour
     void LevelComAd()
     {
         print(" add in Level complete");
-        if (gameConfigs.NoAdsDone != "true" && TestTimer.time1 >= 60)
+        if (PlayerPrefs.GetString(gameConfigs.NoAdsDone) != "true" && TestTimer.time1 >= 60)
         {
             GameConfigs2015.ShowVideoAd();
             TestTimer.instance.ResetTimer();

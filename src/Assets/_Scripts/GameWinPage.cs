@@ -75,6 +75,7 @@ public class GameWinPage : MonoBehaviour {
 		
 		if(GameObject.Find("Fb").guiTexture.GetScreenRect().Contains(position))
 		{
+			GameConfigs2015.mee.Share();
 		}
 		
 	}

@@ -46,6 +46,7 @@ public class JStore : MonoBehaviour {
 		onTimeclick = false;
 		
 		List<string> productList = new List<string>(new string[3]{"com.valnofen.airplanesim.noads","com.valnofen.airplanesim.unlockallplanes","com.valnofen.airplanesim.unlockallplanesandlevels"});
+		GoogleIAB.queryInventory(productList.ToArray());
 	}
 	
 	void checkLocks(){

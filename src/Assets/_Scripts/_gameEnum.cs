@@ -1,6 +1,6 @@
 using UnityEngine;
 
-public class gameEnum : MonoBehaviour {
+public class GameEnums : MonoBehaviour {
 	
 	public static string  Score = "Score";
 	public static string LevelsUnlocked = "LevelsUnlocked"; 
@@ -12,6 +12,10 @@ public class gameEnum : MonoBehaviour {
 	public static string Truck6UnLocked = "bike5data";
 	
 	public static string NoAds = "NoAds";
+	
+	public static string Totalscore = "Totalscore";
+	public static string TotalUnlockedLevs = "TotalUnlockedLevs";
+	public static string Totalflights = "Totalflights";
 	
 	
 	void Start () {

@@ -1,0 +1,7 @@
+using UnityEngine;
+
+public class gameConfigs : MonoBehaviour {
+	
+	// PlayerPrefs key: "true" once No Ads is bought
+	public static string NoAdsDone = "NoAdsDone";
+}
