@@ -58,8 +58,6 @@ namespace UnityEngine
 		public Renderer renderer => gameObject.renderer;
 		public GUITexture guiTexture => gameObject.guiTexture;
 		public Rigidbody rigidbody => gameObject.rigidbody;
-		public T GetComponent<T>() where T : Component => gameObject.GetComponent<T>();
-		public Component GetComponent(Type type) => gameObject.GetComponent(type);
 		public Component GetComponent(string type) => gameObject.GetComponent(type);
 		// itself and its active descendants
 		public T[] GetComponentsInChildren<T>() where T : Component =>
