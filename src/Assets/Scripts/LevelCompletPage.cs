@@ -136,7 +136,7 @@ public class LevelCompletPage : MonoBehaviour
 			if (the_screen.gameObject.tag != "bg") { //make the buttons of correct scale
 				buttoncalculations (the_screen.pixelInset.width, the_screen.pixelInset.height, 1280, 480);
 				
-				the_screen.pixelInset = new Rect (-((float)Screen.width / ydashval) / 2, -((float)Screen.width / zval) / 2, (float)Screen.width / ydashval, (float)Screen.width / zval);
+				the_screen.pixelInset = new Rect (-(Screen.width / ydashval) / 2, -(Screen.width / zval) / 2, Screen.width / ydashval, Screen.width / zval);
 			} else { //make the background images sizes to fit to the screen
 				
 				the_screen.pixelInset = new Rect (-Screen.width / 2, -Screen.height / 2, Screen.width, Screen.height);

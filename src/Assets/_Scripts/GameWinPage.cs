@@ -27,9 +27,9 @@ public class GameWinPage : MonoBehaviour {
 				
 		homeBtn = 	GameObject.Find("HomeBtn");
 				
-		gameWinguidown = menudown.transform.GetComponentsInChildren<GUITexture>() as GUITexture[];
-		gameWinguiup = menuup.transform.GetComponentsInChildren<GUITexture>() as GUITexture[];
-		allscreens = transform.GetComponentsInChildren<GUITexture>() as GUITexture[];
+		gameWinguidown = menudown.transform.GetComponentsInChildren<GUITexture>();
+		gameWinguiup = menuup.transform.GetComponentsInChildren<GUITexture>();
+		allscreens = transform.GetComponentsInChildren<GUITexture>();
 		
 		menuSky1 =	GameObject.Find("Plane");
 		left_fan = GameObject.Find("LeftFan");

@@ -102,7 +102,7 @@ public class PlanarShadow : MonoBehaviour {
 	// Update is called once per frame
 	void Update () {
 		
-		m_isUsingLightPositionForShadowMatrix = _lightSource.type == LightType.Point ? true : false;
+		m_isUsingLightPositionForShadowMatrix = _lightSource.type == LightType.Point;
 		
 		m_receiverPlane.normal = _receiverPlaneGameObject.transform.up;
 		m_receiverPlane.distance = -Vector3.Dot(m_receiverPlane.normal, _receiverPlaneGameObject.transform.position);
