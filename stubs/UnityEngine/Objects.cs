@@ -177,7 +177,6 @@ namespace UnityEngine
 
 	public class Camera : Component
 	{
-		public Ray ScreenPointToRay(Vector3 point) => new Ray { origin = transform.position, direction = transform.forward };
 	}
 
 	public class GUITexture : Component

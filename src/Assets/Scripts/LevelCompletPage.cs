@@ -62,8 +62,6 @@ public class LevelCompletPage : MonoBehaviour
     // Update is called once per frame
     void Update()
     {
-        Ray ray = cam.ScreenPointToRay(Input.mousePosition);
-
         if (Input.GetMouseButtonDown(0) && !WebViewTest.ismoreGamesShowing)
         {
             ButtonsFuntionality(Input.mousePosition);

@@ -78,8 +78,6 @@ public class LevelFailedPage : MonoBehaviour {
 	// Update is called once per frame
 	void Update ()
 	{
-		Ray ray = cam.ScreenPointToRay(Input.mousePosition);
-
 		if(Input.GetMouseButtonDown (0) && !WebViewTest.ismoreGamesShowing)
 		{
 			
@@ -90,8 +88,6 @@ public class LevelFailedPage : MonoBehaviour {
 		right_fan.transform.Rotate(0,0,1000);
 
 		menuSky1.renderer.material.mainTextureOffset = new Vector2(Time.time * movementSpeed, 0);
-
-		RaycastHit hit;
 	}
 	
 	

@@ -51,8 +51,6 @@ public class GameWinPage : MonoBehaviour {
 		
 	}
 	void  Update (){
-		Ray ray = cam.ScreenPointToRay (Input.mousePosition);
-		
 		if(Input.GetMouseButtonDown(0))
 		{
 			ButtonsFuntionality(Input.mousePosition);
@@ -61,8 +59,6 @@ public class GameWinPage : MonoBehaviour {
 		left_fan.transform.Rotate(0,0,1000);
 		right_fan.transform.Rotate(0,0,1000);
 		menuSky1.renderer.material.mainTextureOffset = new Vector2(Time.time * movementSpeed , 0);
-		
-		RaycastHit hit;
 	}
 	private void ButtonsFuntionality(Vector2 position)
 	{
